@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using NUnit.Framework;
+
+namespace FR8000_DWN.Tests
+{
+    [TestFixture]
+    public class IniFileTests
+    {
+        [Test]
+        public void SettingsAreWrittenAndReadBackThroughTheProfileApi()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ini");
+            IniFile iniFile = new IniFile();
+            iniFile.fileCreate(path);
+            try
+            {
+                Assert.IsTrue(iniFile.writeString("FILE PATH", "Logo", "/tmp/logo.bin"));
+                Assert.IsTrue(iniFile.writeString("FILE CHECKED", "DSP", Convert.ToString(true)));
+                Assert.IsTrue(iniFile.writeString("FILE PATH", "Logo", "/tmp/other.bin"));
+
+                Assert.AreEqual("/tmp/other.bin", iniFile.readString("FILE PATH", "LOGO", ""));
+                Assert.IsTrue(iniFile.readBool("FILE CHECKED", "DSP", false));
+                Assert.AreEqual("none", iniFile.readString("FILE PATH", "CPS", "none"));
+                Assert.IsTrue(iniFile.readBool("NO SECTION", "DSP", true));
+                StringAssert.StartsWith("#ini file", File.ReadAllText(path));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Test]
+        public void AValueThatIsNotABoolThrows()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ini");
+            IniFile iniFile = new IniFile();
+            iniFile.fileCreate(path);
+            try
+            {
+                iniFile.writeString("FILE CHECKED", "CPS", "yes");
+                Assert.Throws<ApplicationException>(() => iniFile.readBool("FILE CHECKED", "CPS", false));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Test]
+        public void NothingIsReadOrWrittenBeforeFileCreate()
+        {
+            IniFile iniFile = new IniFile();
+            Assert.IsNull(iniFile.readString("PORT", "COM", "COM1"));
+            Assert.IsFalse(iniFile.writeString("PORT", "COM", "COM1"));
+        }
+    }
+}
