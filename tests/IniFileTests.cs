@@ -10,7 +10,8 @@ namespace FR8000_DWN.Tests
         [Test]
         public void SettingsAreWrittenAndReadBackThroughTheProfileApi()
         {
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ini");
+            // Joined with a backslash, as mForm joins Application.StartupPath and Setting_en.ini.
+            string path = Path.GetTempPath().TrimEnd('/') + "\\" + Guid.NewGuid() + ".ini";
             IniFile iniFile = new IniFile();
             iniFile.fileCreate(path);
             try
@@ -23,22 +24,10 @@ namespace FR8000_DWN.Tests
                 Assert.IsTrue(iniFile.readBool("FILE CHECKED", "DSP", false));
                 Assert.AreEqual("none", iniFile.readString("FILE PATH", "CPS", "none"));
                 Assert.IsTrue(iniFile.readBool("NO SECTION", "DSP", true));
-                StringAssert.StartsWith("#ini file", File.ReadAllText(path));
-            }
-            finally
-            {
-                File.Delete(path);
-            }
-        }
+                string text = File.ReadAllText(path);
+                StringAssert.StartsWith("#ini file", text);
+                StringAssert.Contains("Logo=/tmp/other.bin", text);
 
-        [Test]
-        public void AValueThatIsNotABoolThrows()
-        {
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ini");
-            IniFile iniFile = new IniFile();
-            iniFile.fileCreate(path);
-            try
-            {
                 iniFile.writeString("FILE CHECKED", "CPS", "yes");
                 Assert.Throws<ApplicationException>(() => iniFile.readBool("FILE CHECKED", "CPS", false));
             }
