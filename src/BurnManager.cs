@@ -560,7 +560,7 @@ namespace FR8000_DWN
             string Str_Recv = (mode == BURNMODE.l2dwn) ? "L2BOOT START" : "L3BOOT START";
 
             // Drops stale input so earlier text cannot satisfy the reply match.
-            gSerialPort.ReadExisting();//清空缓存区
+            gSerialPort.DiscardInBuffer();//清空缓存区
             InfoPrint(MESSAGETYPE.normal, Environment.NewLine + "Download waiting " + DateTime.Now);
 
             // Resends the entry string every 20 ms until one read contains the reply text; there
@@ -643,6 +643,7 @@ namespace FR8000_DWN
                 FileInfo fileInfo = new FileInfo(path);
                 FileStream fileStm = new FileStream(path, FileMode.Open);
                 BinaryReader stmReader = new BinaryReader(fileStm);
+                filesize = (int)fileInfo.Length;
 
                 //发送SetFileMode命令
                 cmdSetFileMode(filename, filesize);
@@ -650,7 +651,7 @@ namespace FR8000_DWN
                 
                 // Clears leftover input after the file-mode reply, so stray bytes are not parsed
                 // as the first data acknowledgement.
-                gSerialPort.ReadExisting();//清空缓存区
+                gSerialPort.DiscardInBuffer();//清空缓存区
                 byte[] data = new byte[1024];
 
                 int cur = 0;
@@ -688,7 +689,8 @@ namespace FR8000_DWN
         private bool cmdGetRev(short opCode)
         {
             // Bytes before the first 0x02 are ignored. Every 0x02 is stored and starts collection.
-            // A 0x03 seen before five bytes are stored is dropped; a later one ends the frame.
+            // A 0x03 seen before five bytes are stored is kept as data, as in the opcode 0x33 0x03;
+            // a later one ends the frame.
             // There is no timeout, and a reply longer than 64 bytes throws
             // IndexOutOfRangeException.
             int avail = 0;
@@ -711,7 +713,7 @@ namespace FR8000_DWN
                             continue;
                         case 0x03:
                             if (count < 5)
-                                continue;
+                                break;
                             RecvBuffer[count++] = 0x03;
                             recvSta = 2;
                             continue;
