@@ -118,10 +118,6 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
     int n;
 
     find(text, section, key, &line_start, &line_end, &value, &value_end);
-    if (size <= 0) {
-        free(text);
-        return 0;
-    }
     n = value_end - value;
     if (n > size - 1)
         n = size - 1;
@@ -138,27 +134,22 @@ int WritePrivateProfileString(const char *section, const char *key, const char *
     long line_start, line_end;
     const char *value, *value_end;
     char *text = load(filePath, &len), *name = unix_path(filePath);
-    FILE *f = NULL;
+    int found = find(text, section, key, &line_start, &line_end, &value, &value_end);
+    FILE *f = fopen(name, "wb");
     int ok = 0;
 
-    if (find(text, section, key, &line_start, &line_end, &value, &value_end)) {
-        f = fopen(name, "wb");
-        if (f)
+    if (f) {
+        if (found)
             fprintf(f, "%.*s%s=%s%s", (int)line_start, text, key, val, text + line_end);
-    } else if (line_start >= 0) {
-        f = fopen(name, "wb");
-        if (f)
+        else if (line_start >= 0)
             fprintf(f, "%.*s%s%s=%s\r\n%s", (int)line_start, text,
                     (line_start > 0 && text[line_start - 1] != '\n') ? "\r\n" : "",
                     key, val, text + line_start);
-    } else {
-        f = fopen(name, "wb");
-        if (f)
+        else
             fprintf(f, "%s%s[%s]\r\n%s=%s\r\n", text,
                     (len > 0 && text[len - 1] != '\n') ? "\r\n" : "", section, key, val);
-    }
-    if (f)
         ok = fclose(f) == 0;
+    }
     free(text);
     free(name);
     return ok;
