@@ -478,6 +478,8 @@ namespace FR8000_DWN
 
             bootModeEntry(gBootFlag);
             gDownloadCur = 0;
+            // Once a file fails, the files after it are not sent.
+            bool ok = true;
             // Leaves a second after the boot reply before the first command frame is sent.
             Thread.Sleep(1000);
 
@@ -485,22 +487,22 @@ namespace FR8000_DWN
             {
                 if (Need_L2)
                 {
-                    burnFile(Need_L2, Path_L2, "bootloader.bin", 10);
+                    ok = ok && burnFile(Need_L2, Path_L2, "bootloader.bin", 10);
                 }
 
                 if (Need_L2Rx)
                 {
-                    burnFile(Need_L2Rx, Path_L2Rx, "bootloader(Rx).bin", 10);
+                    ok = ok && burnFile(Need_L2Rx, Path_L2Rx, "bootloader(Rx).bin", 10);
                 }
 
                 if (Need_L3)
                 {
-                    burnFile(Need_L3, Path_L3, "bootloader.bin", 10);
+                    ok = ok && burnFile(Need_L3, Path_L3, "bootloader.bin", 10);
                 }
 
                 if (Need_L3Rx)
                 {
-                    burnFile(Need_L3Rx, Path_L3Rx, "bootloader(Rx).bin", 10);
+                    ok = ok && burnFile(Need_L3Rx, Path_L3Rx, "bootloader(Rx).bin", 10);
                 }
             }
             else if (gBootFlag == BURNMODE.l3dwn)
@@ -508,42 +510,42 @@ namespace FR8000_DWN
 
                 if (Need_L3)
                 {
-                    burnFile(Need_L3, Path_L3, "bootloader.bin", 10);
+                    ok = ok && burnFile(Need_L3, Path_L3, "bootloader.bin", 10);
                 }
 
                 if (Need_L3Rx)
                 {
-                    burnFile(Need_L3Rx, Path_L3Rx, "bootloader(Rx).bin", 50);
+                    ok = ok && burnFile(Need_L3Rx, Path_L3Rx, "bootloader(Rx).bin", 50);
                 }
 
                 if (Need_Dsp)
                 {
-                    burnFile(Need_Dsp, Path_Dsp, "dsp_main.bin", 10);
+                    ok = ok && burnFile(Need_Dsp, Path_Dsp, "dsp_main.bin", 10);
                 }
 
                 if (Need_DspRx)
                 {
-                    burnFile(Need_DspRx, Path_DspRx, "dsp_main(Rx).bin", 50);
+                    ok = ok && burnFile(Need_DspRx, Path_DspRx, "dsp_main(Rx).bin", 50);
                 }
 
                 if (Need_Cps)
                 {
-                    burnFile(Need_Cps, Path_Cps, "rcdb.bin", 10);
+                    ok = ok && burnFile(Need_Cps, Path_Cps, "rcdb.bin", 10);
                 }
 
                 if (Need_Tune)
                 {
-                    burnFile(Need_Tune, Path_Tune, "tuner_data.bin", 10);
+                    ok = ok && burnFile(Need_Tune, Path_Tune, "tuner_data.bin", 10);
                 }
 
                 if (Need_Logo)
                 {
-                    burnFile(Need_Logo, Path_Logo, "gif_package.bin", 10);
+                    ok = ok && burnFile(Need_Logo, Path_Logo, "gif_package.bin", 10);
                 }
             }
 
-            InfoPrint(MESSAGETYPE.normal, Environment.NewLine + "Download finished " + DateTime.Now);
-            // Runs only after every selected file has been sent and acknowledged.
+            InfoPrint(ok ? MESSAGETYPE.normal : MESSAGETYPE.error, Environment.NewLine + (ok ? "Download finished " : "Download failed ") + DateTime.Now);
+            // Runs once the files are sent or one has failed, so the controls come back either way.
             formDisplay.Invoke(true);
         }
 
@@ -585,13 +587,14 @@ namespace FR8000_DWN
         /// <summary>
         /// Sends one file: a 0x3101 file-mode frame, data frames of at most 1024 bytes each
         /// acknowledged with 0x3202, then a 0x3303 end-of-file frame. The progress callback
-        /// receives the file's ordinal and a percentage.
+        /// receives the file's ordinal and a percentage. Returns false, having stopped, as soon as
+        /// the board answers a frame with another opcode.
         /// </summary>
-        private void burnFile(bool need, string path, string filename, int time)
+        private bool burnFile(bool need, string path, string filename, int time)
         {
             if (!need)
             {
-                return;
+                return true;
             }
 
             int filesize = 0;
@@ -609,7 +612,10 @@ namespace FR8000_DWN
                 filesize = (int)fileInfo.Length;
 
                 cmdSetFileMode(filename, filesize);
-                cmdGetRev(0x3101);
+                if (!cmdGetRev(0x3101))
+                {
+                    return false;
+                }
 
                 byte[] data = new byte[1024];
                 int cur = 0;
@@ -631,7 +637,10 @@ namespace FR8000_DWN
                         cmdMemoryWrite(data, (len - cur));
                         cur += (len - cur);
                     }
-                    cmdGetRev(0x3202);
+                    if (!cmdGetRev(0x3202))
+                    {
+                        return false;
+                    }
                     // Integer percentage, e.g. len 3000 gives 34 after the first frame and 100
                     // after the third.
                     updatePB.Invoke(gDownloadCur, (cur * 100) / (len));
@@ -647,7 +656,11 @@ namespace FR8000_DWN
 
                 //发送SetFileMode命令
                 cmdSetFileMode(filename, filesize);
-                cmdGetRev(0x3101);
+                if (!cmdGetRev(0x3101))
+                {
+                    fileStm.Close();
+                    return false;
+                }
                 
                 // Clears leftover input after the file-mode reply, so stray bytes are not parsed
                 // as the first data acknowledgement.
@@ -662,7 +675,11 @@ namespace FR8000_DWN
                 {
                     data = stmReader.ReadBytes(1024);
                     cmdMemoryWrite(data, data.Length);
-                    cmdGetRev(0x3202); 
+                    if (!cmdGetRev(0x3202))
+                    {
+                        fileStm.Close();
+                        return false;
+                    }
                     cur += data.Length;
                     updatePB.Invoke(gDownloadCur, (cur * 100) / (len));
                 } while (cur != len);
@@ -670,7 +687,7 @@ namespace FR8000_DWN
             }            
 
             cmdFileEof();
-            cmdGetRev(0x3303);
+            return cmdGetRev(0x3303);
         }
 
         /// <summary>

@@ -37,7 +37,9 @@ namespace FR8000_DWN
             }
 
             iniFileIs = true;
-            fileName = path;
+            // Kept whole, so the profile calls use the file created here and not one in the
+            // Windows directory.
+            fileName = Path.GetFullPath(path);
         }
 
         /// <summary>

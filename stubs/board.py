@@ -3,9 +3,10 @@
 
 Opens a pseudo-terminal, prints the path of its port as the first line, and answers the boot and
 frame protocol as BurnManager speaks it, saving each file it receives into the folder given as
-its argument. Runs until it is stopped.
+its argument. A board given a CAPACITY in bytes answers a data frame that would take a file past
+it with an error. Runs until it is stopped.
 
-Usage: board.py FOLDER
+Usage: board.py FOLDER [CAPACITY]
 """
 import os
 import pty
@@ -26,8 +27,9 @@ def reply(opcode, status=0):
 
 
 class Board:
-    def __init__(self, folder):
+    def __init__(self, folder, capacity):
         self.folder = folder
+        self.capacity = capacity
         self.name = None
         self.size = 0
         self.data = bytearray()
@@ -44,6 +46,8 @@ class Board:
             self.data = bytearray()
         elif opcode == (0x32, 0x02):
             length = frame[10] | frame[11] << 8
+            if len(self.data) + length > self.capacity:
+                return reply((0, 0))
             self.data += frame[12:12 + length]
         elif opcode == (0x33, 0x03):
             with open(os.path.join(self.folder, self.name), "wb") as f:
@@ -81,7 +85,7 @@ def main():
     tty.setraw(master)
     tty.setraw(slave)
     print(os.ttyname(slave), flush=True)
-    board = Board(folder)
+    board = Board(folder, int(sys.argv[2]) if len(sys.argv) > 2 else sys.maxsize)
     buf = b""
     while True:
         answers, buf = board.feed(buf + os.read(master, 65536))

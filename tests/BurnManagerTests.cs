@@ -55,10 +55,10 @@ namespace FR8000_DWN.Tests
         /// <summary>
         /// Starts the board's stand-in, saving into folder/board, and returns its port.
         /// </summary>
-        string StartBoard()
+        string StartBoard(long capacity = long.MaxValue)
         {
             string stubs = Path.Combine(Path.GetDirectoryName(typeof(BurnManagerTests).Assembly.Location), "..", "..", "stubs");
-            ProcessStartInfo info = new ProcessStartInfo("python3", "\"" + Path.Combine(stubs, "board.py") + "\" \"" + Path.Combine(folder, "board") + "\"");
+            ProcessStartInfo info = new ProcessStartInfo("python3", "\"" + Path.Combine(stubs, "board.py") + "\" \"" + Path.Combine(folder, "board") + "\" " + capacity);
             info.UseShellExecute = false;
             info.RedirectStandardOutput = true;
             board = Process.Start(info);
@@ -133,6 +133,35 @@ namespace FR8000_DWN.Tests
             Assert.IsTrue(formEnabled);
             StringAssert.Contains("Download finished", log.Text);
             StringAssert.DoesNotContain("CMD ERROR", log.Text);
+        }
+
+        [Test]
+        public void FirmwareUpdateStopsAtAFrameTheBoardRefuses()
+        {
+            BurnManager burnManager = Manager();
+            burnManager.ComPortOpen("115200", StartBoard(2048));
+            burnManager.DspChecked = true;
+            burnManager.CpsChecked = true;
+            burnManager.LogoChecked = true;
+            burnManager.DspPath = WriteFile("dsp.bin", new byte[3000]);
+            burnManager.CpsPath = WriteFile("cps.bin", Noise(3000, 2));
+            burnManager.LogoPath = WriteFile("logo.bin", Noise(300, 3));
+
+            Assert.AreEqual(3, burnManager.checkFileAll(BurnManager.BURNMODE.l3dwn));
+            Download(burnManager);
+            burnManager.ComPortClose();
+            board.Kill();
+            string saved = board.StandardOutput.ReadToEnd();
+            board = null;
+
+            // The zeros compress to fit; the CPS file's third frame goes past the board's 2048 bytes.
+            StringAssert.StartsWith("saved dsp_main.bin announced 3000 ", saved);
+            StringAssert.DoesNotContain("rcdb.bin", saved);
+            StringAssert.DoesNotContain("gif_package.bin", saved);
+            StringAssert.Contains("CMD ERROR", log.Text);
+            StringAssert.Contains("Download failed", log.Text);
+            StringAssert.DoesNotContain("Download finished", log.Text);
+            Assert.IsTrue(formEnabled);
         }
 
         [Test]
