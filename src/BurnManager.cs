@@ -910,7 +910,7 @@ namespace FR8000_DWN
         /// in the trees.
         /// </summary>
         const int BufferSize = 4096;
-		const int DictionarySize = 18;
+		const int MaxMatchLength = 18;
 
         public class EncodeState
         {
@@ -924,10 +924,10 @@ namespace FR8000_DWN
             public int[] rchild = Enumerable.Repeat(BufferSize, BufferSize + 256 + 1).ToArray();
             public int[] parent = Enumerable.Repeat(BufferSize, BufferSize + 1).ToArray();
             /// <summary>
-            /// Has DictionarySize-1 extra bytes that mirror the start of the ring, so comparisons
+            /// Has MaxMatchLength-1 extra bytes that mirror the start of the ring, so comparisons
             /// at r+i never need to wrap.
             /// </summary>
-            public byte[] text_buf = Enumerable.Repeat((byte)0xFF, BufferSize + DictionarySize - 1).ToArray();
+            public byte[] text_buf = Enumerable.Repeat((byte)0xFF, BufferSize + MaxMatchLength - 1).ToArray();
         }
 
         static void insert_node(EncodeState sp, int r)
@@ -952,11 +952,11 @@ namespace FR8000_DWN
 					if (sp.lchild[p] != BufferSize) p = sp.lchild[p];
 					else { sp.lchild[p] = r; sp.parent[r] = p; return; }
 				}
-				for (i = 0, i = 1; i < DictionarySize; i++)
+				for (i = 1; i < MaxMatchLength; i++)
 					if ((cmp = sp.text_buf[r + i] - sp.text_buf[p + i]) != 0) break;
 				if (i > sp.match_length) {
 					sp.match_position = p;
-					if ((sp.match_length = i) >= DictionarySize) break;
+					if ((sp.match_length = i) >= MaxMatchLength) break;
 				}
 			}
 			// A full-length match replaces the older node p with r, so the tree keeps the newest
@@ -1018,18 +1018,18 @@ namespace FR8000_DWN
             code_buf[code_buf_ptr++] = 0;
 		
 			
-            byte codebufCnt = 1;
+            byte mask = 1;
 			// r starts at 4096-18 = 4078, and the space-filled area before it is matchable history
 			// that Decompress fills the same way.
-			s = 0; r = BufferSize - DictionarySize;
+			s = 0; r = BufferSize - MaxMatchLength;
 			for (i = s; i < r; i++) sp.text_buf[i] = 0x20;
 
-			for (len = 0;  len < DictionarySize && (inputIndex < input.Count); len++)
+			for (len = 0;  len < MaxMatchLength && (inputIndex < input.Count); len++)
                 sp.text_buf[r + len] = input[inputIndex++];
             
 			// Inserts the 18 strings just before r, which start in the space fill, then the
 			// lookahead at r.
-			for (i = 1; i <= DictionarySize; i++)
+			for (i = 1; i <= MaxMatchLength; i++)
                 insert_node(sp, r - i);
 			insert_node(sp, r);
 			do
@@ -1043,7 +1043,7 @@ namespace FR8000_DWN
 				if (sp.match_length <= 2) 
                 {
 					sp.match_length = 1;
-					code_buf[0] |= (byte)codebufCnt;
+					code_buf[0] |= mask;
 					code_buf[code_buf_ptr++] = sp.text_buf[r];
 				}
                 else 
@@ -1052,13 +1052,11 @@ namespace FR8000_DWN
 					// nibble with length-3 in the low nibble; e.g. position 0x0FEE, length 5 gives
 					// 0xEE 0xF2.
 					code_buf[code_buf_ptr++] = (byte)sp.match_position;
-					int t1 = (int)((sp.match_position >> 4) & 0xF0);
-					int t2 = (int)(sp.match_length - 3);
-                    code_buf[code_buf_ptr++] = (byte)(t1 | t2);
+                    code_buf[code_buf_ptr++] = (byte)(((sp.match_position >> 4) & 0xF0) | (sp.match_length - 3));
 				}
 				// After eight items the mask shifts out to 0, so the full group is written and a
 				// fresh flag byte started.
-				if ((codebufCnt = (byte)(codebufCnt << 1)) == 0) 
+				if ((mask = (byte)(mask << 1)) == 0) 
                 {
 					for (i = 0; i < code_buf_ptr; i++)
                     {
@@ -1068,9 +1066,8 @@ namespace FR8000_DWN
                     for (i = 0; i < code_buf.Length; i++) 
                         code_buf[i] = 0;
 
-                    int temp = (int)1;
-                    codebufCnt = (byte)temp;
-                    code_buf_ptr = code_buf_ptr = temp;
+                    mask = 1;
+                    code_buf_ptr = 1;
 				}
 
 				last_match_length = sp.match_length;
@@ -1080,7 +1077,7 @@ namespace FR8000_DWN
 					c = input[inputIndex++];
                     sp.text_buf[s] = c;
 					// Keeps the mirror bytes past BufferSize in step with the start of the ring.
-					if (s < DictionarySize - 1) 
+					if (s < MaxMatchLength - 1) 
                         sp.text_buf[s + BufferSize] = c;
 
 					s = (s + 1) & (BufferSize - 1); r = (r + 1) & (BufferSize - 1);
@@ -1102,7 +1099,7 @@ namespace FR8000_DWN
             while (len > 0);	/* until length of string to be processed is zero */
 		
 			//---------------------------------------------------------
-			if (codebufCnt - 1 > 0) 
+			if (mask > 1) 
             {
 				for (i = 0; i < code_buf_ptr; i++)
                 {
@@ -1124,10 +1121,10 @@ namespace FR8000_DWN
             List<byte> output = new List<byte>();
             byte[] text_buf = new byte[BufferSize];
        
-            r = BufferSize - DictionarySize;
+            r = BufferSize - MaxMatchLength;
             flags = 0;
 
-            for (i = 0; i < BufferSize - DictionarySize; i++)
+            for (i = 0; i < BufferSize - MaxMatchLength; i++)
                 text_buf[i] = 0x20;
 
             while (true)
