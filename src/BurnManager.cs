@@ -154,10 +154,8 @@ namespace FR8000_DWN
             {
                 gSerialPort.BaudRate = int.Parse(baud);                     //波特率设置
                 gSerialPort.DataBits = 8;                                   //数据位设置
-                // These parses give StopBits.One and Parity.None, so the port runs 8-N-1 at the
-                // given baud rate.
-                gSerialPort.StopBits = (StopBits)(Enum.Parse(typeof(StopBits), "1")); //停止位设置
-                gSerialPort.Parity = (Parity)(Enum.Parse(typeof(Parity), "0"));     //校验位设置
+                gSerialPort.StopBits = StopBits.One;                        //停止位设置
+                gSerialPort.Parity = Parity.None;                           //校验位设置
 
                 gSerialPort.PortName = port;
                 gSerialPort.Open();
@@ -606,7 +604,7 @@ namespace FR8000_DWN
             {
                 FileInfo fileInfo = new FileInfo(path);
                 List<byte> getData = File.ReadAllBytes(path).ToList();
-                List<byte> result = Compress(getData.ToList());
+                List<byte> result = Compress(getData);
 
                 byte[] dataBurn = result.ToArray();
                 filesize = (int)fileInfo.Length;
@@ -643,7 +641,7 @@ namespace FR8000_DWN
                     }
                     // Integer percentage, e.g. len 3000 gives 34 after the first frame and 100
                     // after the third.
-                    updatePB.Invoke(gDownloadCur, (cur * 100) / (len));
+                    updatePB.Invoke(gDownloadCur, (cur * 100) / len);
 
                 } while (cur != len);
             }
@@ -681,7 +679,7 @@ namespace FR8000_DWN
                         return false;
                     }
                     cur += data.Length;
-                    updatePB.Invoke(gDownloadCur, (cur * 100) / (len));
+                    updatePB.Invoke(gDownloadCur, (cur * 100) / len);
                 } while (cur != len);
                 fileStm.Close();
             }            
@@ -838,7 +836,6 @@ namespace FR8000_DWN
             // 1038 bytes on the wire.
             byte[] SendData = new byte[len + 15];
 
-            byte FrameLen = (byte)(len);
             SendData[0] = 0x02;
             SendData[1] = 0x32;
             SendData[2] = 0x02;
@@ -847,7 +844,7 @@ namespace FR8000_DWN
 
             SendData[5] = 0x00; SendData[6] = 0x00; SendData[7] = 0x00; SendData[8] = 0x00;
 
-            SendData[9] = 0x00; SendData[10] = FrameLen;
+            SendData[9] = 0x00; SendData[10] = (byte)len;
             SendData[11] = (byte)(len >> 8);
 
             for (i = 0; i < len; i++)
@@ -891,7 +888,7 @@ namespace FR8000_DWN
             SendData[9] = 0x00;
             // The payload is fixed, so this checksum is always 0xF7: 0x33+0x03+0x05 = 0x3B,
             // inverted 0xC4, plus 0x33.
-            for (i = 1; i <= (9); i++)
+            for (i = 1; i <= 9; i++)
             {
                 checkSum += SendData[i];
             }
