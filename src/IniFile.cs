@@ -10,7 +10,7 @@ namespace FR8000_DWN
     /// </summary>
     class IniFile
     {
-        private bool iniFileIs = false;//是否打开ini
+        private bool iniFileOpened = false;//是否打开ini
         private string fileName; //INI文件名 用来保存路径
         //声明INI文件的写操作函数 
         [DllImport("kernel32")]
@@ -36,7 +36,7 @@ namespace FR8000_DWN
                 }
             }
 
-            iniFileIs = true;
+            iniFileOpened = true;
             // Kept whole, so the profile calls use the file created here and not one in the
             // Windows directory.
             fileName = Path.GetFullPath(path);
@@ -47,7 +47,7 @@ namespace FR8000_DWN
         /// </summary>
         public string readString(string section, string key, string def)
         {
-            if(!iniFileIs)
+            if(!iniFileOpened)
             {
                 // Before fileCreate this returns null, not def.
                 return null ;
@@ -64,7 +64,7 @@ namespace FR8000_DWN
         /// </summary>
         public bool readBool(string section, string key, bool def)
         {
-            if (!iniFileIs)
+            if (!iniFileOpened)
             {
                 // Before fileCreate this returns false whatever def is.
                 return false;
@@ -72,11 +72,9 @@ namespace FR8000_DWN
 
             try
             {
-                string temp = this.readString(section, key, Convert.ToString(def));
                 // Accepts only "True" or "False" in any case; anything else becomes
                 // ApplicationException.
-                bool iRetVal = Convert.ToBoolean(temp);
-                return iRetVal;
+                return Convert.ToBoolean(this.readString(section, key, Convert.ToString(def)));
             }
             catch
             {
@@ -89,7 +87,7 @@ namespace FR8000_DWN
         /// </summary>
         public bool writeString(string section, string key, string val)
         {
-            if (!iniFileIs)
+            if (!iniFileOpened)
             {
                 return false;
             }
